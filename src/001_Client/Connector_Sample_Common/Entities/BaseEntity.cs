@@ -1,0 +1,7 @@
+namespace ConnectorClientSampleCommon.Entities
+{
+    public class BaseEntity
+    {
+        public static string sessionID { get; set; }
+    }
+}
