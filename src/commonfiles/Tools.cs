@@ -4,8 +4,6 @@ using System.Text;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using System.Xml.Serialization;
-using CurrentZALMEZOConnectorClientLibrary.eFaturaIntegration;
-using UBLTRClassLib.InvoiceClass;
 
 
 namespace elbelia.common
@@ -23,6 +21,17 @@ namespace elbelia.common
 
         #region XML DESERIALIZATION METHODS
         private static Dictionary<string, XmlSerializer> XmlSerializers = new Dictionary<string, XmlSerializer>();
+
+        public static XmlSerializer GetXmlSerializer(Type type)
+        {
+            lock (XmlSerializers)
+            {
+                XmlSerializer serializer;
+                if (!XmlSerializers.TryGetValue(type.FullName, out serializer))
+                    XmlSerializers[type.FullName] = serializer = new XmlSerializer(type);
+                return serializer;
+            }
+        }
         #endregion
 
         #region Properties

@@ -2,8 +2,6 @@ using System;
 using System.Net.NetworkInformation;
 using System.Threading;
 using CurrentZALMEZOConnectorClientLibrary;
-using CurrentZALMEZOConnectorClientLibrary.eFaturaIntegration;
-using UBLTRClassLib.InvoiceClass;
 using elbelia.common;
 
 

@@ -175,7 +175,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                 List<DESPATCH> lst = new List<DESPATCH>();
                 foreach (string fileName in ublfilepaths)
                 {
-                    string filepath = ubldir + @"\" + fileName;
+                    string filepath = Path.Combine(ubldir, fileName);
                     byte[] rawBytes = File.ReadAllBytes(filepath);
                     DespatchAdviceType irsaliye = DespatchAdviceType.DeserializeF(Encoding.UTF8.GetString(rawBytes));
                     string irsaliyeXML = irsaliye.SerializeF();
