@@ -1,6 +1,9 @@
 #!/usr/bin/env bash
-# Builds the library and runs all the tests (under Xvfb, for the message boxes).
+# Builds the library, starts the stand-in of the ZALMEZO services and runs all the tests
+# (under Xvfb, for the message boxes); stops the stand-in afterwards.
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build src/CurrentZALMEZOConnectorClientLibrary.csproj
+stubs/start.sh
+trap 'kill "$(cat stubs/standin.pid)"' EXIT
 xvfb-run -a dotnet test tests/ConnectorTests/ConnectorTests.csproj

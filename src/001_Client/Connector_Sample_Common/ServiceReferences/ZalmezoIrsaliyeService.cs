@@ -56,7 +56,11 @@ namespace ConnectorClientSampleCommon.ZalmezoIrsaliyeService
 
     public class EIrsaliyeZALMEZOPortClient : ClientBase<EIrsaliyeZALMEZOPort>
     {
-        public EIrsaliyeZALMEZOPortClient(Binding binding, EndpointAddress remoteAddress) : base(binding, remoteAddress) { }
+        public EIrsaliyeZALMEZOPortClient(Binding binding, EndpointAddress remoteAddress) : base(binding, remoteAddress)
+        {
+            // Windows transport credentials: the current user's (Mono's HTTP channel takes them from UserName)
+            ClientCredentials.UserName.UserName = System.Environment.UserName;
+        }
 
         public LoginResponse Login(LoginRequest request) { return Channel.Login(request); }
         public LogoutResponse Logout(LogoutRequest request) { return Channel.Logout(request); }

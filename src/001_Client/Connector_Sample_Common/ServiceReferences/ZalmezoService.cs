@@ -22,7 +22,11 @@ namespace ConnectorClientSampleCommon.ZalmezoService
 
     public class EFaturaZALMEZOPortClient : ClientBase<EFaturaZALMEZOPort>
     {
-        public EFaturaZALMEZOPortClient(Binding binding, EndpointAddress remoteAddress) : base(binding, remoteAddress) { }
+        public EFaturaZALMEZOPortClient(Binding binding, EndpointAddress remoteAddress) : base(binding, remoteAddress)
+        {
+            // Windows transport credentials: the current user's (Mono's HTTP channel takes them from UserName)
+            ClientCredentials.UserName.UserName = System.Environment.UserName;
+        }
 
         public LoginResponse Login(LoginRequest request) { return Channel.Login(request); }
         public SendInvoiceResponse SendInvoice(SendInvoiceRequest request) { return Channel.SendInvoice(request); }
