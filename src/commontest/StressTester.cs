@@ -34,7 +34,11 @@ namespace ConnectorClientSampleCommon
         public void ThreadPoolCallbackNoLimit(string invoiceFindPath,  string[] invoiceFileName, CurrentZALMEZOConnectorClientLibrary.EFaturaZALMEZOConnectorLibrary testerParam, 
             Object threadContext)
         {
-           
+            logger.Info("thread {0} started", index);
+            result = testerParam.SendInvoiceMultiple(invoiceFindPath, invoiceFileName);
+            logger.Info("thread {0} result: {1}", index, result);
+            if (doneevent != null)
+                doneevent.Set();
         }
     }
 }
