@@ -4,6 +4,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build src/CurrentZALMEZOConnectorClientLibrary.csproj
+dotnet build example/Example.csproj -o example/bin/out
 stubs/start.sh
 trap 'kill "$(cat stubs/standin.pid)"' EXIT
 xvfb-run -a dotnet test tests/ConnectorTests/ConnectorTests.csproj

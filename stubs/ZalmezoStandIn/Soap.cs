@@ -54,6 +54,8 @@ public abstract class SoapService
                     new XElement(faultNs + "ERROR_LONG_DES", fault.Message))));
         }
         context.Response.ContentType = "text/xml; charset=utf-8";
+        // one request a connection: Mono's client can hang on a kept-alive connection that it reuses
+        context.Response.Headers.Connection = "close";
         var reply = new XElement(Soap + "Envelope", new XAttribute(XNamespace.Xmlns + "s", Soap), new XElement(Soap + "Body", answer));
         await context.Response.WriteAsync(reply.ToString(SaveOptions.DisableFormatting));
     }
