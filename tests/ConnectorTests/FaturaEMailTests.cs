@@ -62,10 +62,11 @@ namespace ConnectorTests
         [Fact]
         public void GetSession_GivesASessionOrShowsTheFault()
         {
-            Assert.Matches("^[0-9a-f-]{36}$", EMail(Env.Setting("SenderPassword")).ZALMEZOGetSession());
+            string session = null;
+            Assert.Empty(Env.CloseBoxes(() => session = EMail(Env.Setting("SenderPassword")).ZALMEZOGetSession()));
+            Assert.Matches("^[0-9a-f-]{36}$", session);
 
             var wrong = EMail("yanlis");
-            string session = null;
             var boxes = Env.CloseBoxes(() => session = wrong.ZALMEZOGetSession());
             Assert.Equal("", session);
             Assert.Equal(wrong.ZALMEZOMessageSystemCaption, boxes.Single().Split('|')[0]);
@@ -77,10 +78,10 @@ namespace ConnectorTests
         public void CloseSession_EndsTheSessionThenShowsTheFault()
         {
             var email = EMail(Env.Setting("SenderPassword"));
-            email.ZALMEZOGetSession();
-            Assert.Empty(Env.CloseBoxes(() => Assert.Equal(0, email.ZALMEZOCloseSession())));
+            int closed = 1;
+            Assert.Empty(Env.CloseBoxes(() => { email.ZALMEZOGetSession(); closed = email.ZALMEZOCloseSession(); }));
+            Assert.Equal(0, closed);
 
-            int closed = 0;
             var boxes = Env.CloseBoxes(() => closed = email.ZALMEZOCloseSession());
             Assert.Equal(-1, closed);
             Assert.Contains("Aktif Session bulunamadi", boxes.Single());

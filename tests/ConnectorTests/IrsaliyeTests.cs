@@ -102,6 +102,10 @@ namespace ConnectorTests
             string pdf = File.ReadAllText(Path.Combine(Env.Work, id + ".pdf"));
             Assert.StartsWith("%PDF", pdf);
             Assert.Contains(id, pdf);
+
+            Env.ClearLog();
+            Assert.Empty(sender.Test_GetDespatch(uuid: Guid.NewGuid().ToString()));
+            Assert.Contains("0 adet, OK", Env.Log);
         }
 
         [Fact]
