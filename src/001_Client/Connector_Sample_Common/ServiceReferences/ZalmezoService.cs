@@ -95,8 +95,6 @@ namespace ConnectorClientSampleCommon.ZalmezoService
     public class GIBUSER
     {
         public string IDENTIFIER;
-        public string ALIAS;
-        public string TITLE;
     }
 
     [XmlType(Namespace = ServiceNs.Uri)]
