@@ -198,7 +198,6 @@ public class IrsaliyeService : SoapService
     {
         answer.Owner = despatch.Owner;
         answer.Direction = "OUT";
-        answer.DespatchUuid = despatch.Uuid;
         answer.Sender = despatch.Receiver;
         answer.Receiver = despatch.Sender;
         answer.Supplier = despatch.Supplier;

@@ -14,7 +14,7 @@ public class Account
 /// <summary>A despatch, a despatch answer or an invoice, as one account holds it (OUT sent, IN received).</summary>
 public class Document
 {
-    public string Owner, Direction, Id, Uuid, DespatchUuid, Sender, Receiver, Supplier, Customer, From, To, Status, StatusDescription;
+    public string Owner, Direction, Id, Uuid, Sender, Receiver, Supplier, Customer, From, To, Status, StatusDescription;
     public DateTime IssueDate, Created = DateTime.Now;
     public bool Read, Archived;
     public byte[] Content;
@@ -112,7 +112,7 @@ public static class Ubl
 
     public static byte[] Bytes(XElement ubl)
     {
-        return Encoding.UTF8.GetBytes(new XDocument(new XDeclaration("1.0", "utf-8", null), ubl).Declaration + "\n" + ubl);
+        return Encoding.UTF8.GetBytes("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + ubl);
     }
 
     /// <summary>The content as the caller asked for it: the XML, a ZIP that holds it, or a PDF page.</summary>
