@@ -188,6 +188,9 @@ namespace ConnectorTests
             var answer = receiver.Test_GetDespatchResponse(downloadcontent: true).Select(a => XDocument.Parse(Text(a.CONTENT.Value)).Root)
                 .Single(a => a.Element(Cac + "DespatchDocumentReference").Element(Cbc + "ID").Value == despatch.Uuid);
             Assert.Equal(despatch.Id, answer.Element(Cac + "AdditionalDocumentReference").Element(Cbc + "ID").Value);
+            Assert.Equal("100", answer.Element(Cac + "ReceiptLine").Element(Cbc + "ReceivedQuantity").Value);
+            Assert.Equal("1234567801", answer.Element(Cac + "DeliveryCustomerParty").Descendants(Cbc + "ID").First().Value);
+            Assert.Equal("3230512384", answer.Element(Cac + "DespatchSupplierParty").Descendants(Cbc + "ID").First().Value);
             Assert.Equal("KABUL EDİLDİ.", Env.Irsaliye("Sender").Test_GetDespatch(uuid: despatch.Uuid).Single().HEADER.STATUS_DESCRIPTION);
         }
 

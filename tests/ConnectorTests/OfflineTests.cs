@@ -5,9 +5,11 @@ using System.Xml.Linq;
 using ConnectorClientSampleCommon.Enums;
 using CurrentZALMEZOConnectorClientLibrary;
 using elbelia.common;
+using elbelia.common.Ubltr;
 using Xunit;
 using Despatch = elbelia.common.Ubltr.DespatchAdvice21;
 using Invoice = elbelia.common.Ubltr.Invoice21;
+using Receipt = elbelia.common.Ubltr.ReceiptAdvice21;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -78,7 +80,7 @@ namespace ConnectorTests
                 string xml = despatch.SerializeF();
                 var root = XDocument.Parse(xml).Root;
                 Assert.Equal(XName.Get("DespatchAdvice", "urn:oasis:names:specification:ubl:schema:xsd:DespatchAdvice-2"), root.Name);
-                Assert.Equal(despatch.ID.Value, root.Element(XName.Get("ID", elbelia.common.Ubltr.Ns.Cbc)).Value);
+                Assert.Equal(despatch.ID.Value, root.Element(XName.Get("ID", Ns.Cbc)).Value);
 
                 var read = Despatch.DespatchAdviceType.DeserializeF(xml);
                 Assert.Equal(despatch.ID.Value, read.ID.Value);
@@ -91,6 +93,32 @@ namespace ConnectorTests
                 Assert.Equal(900m, read.DespatchLine[9].DeliveredQuantity.Value);
             }
             Assert.Equal("ABC" + DateTime.Now.Year + "000000008", created[1].ID.Value);
+        }
+
+        [Fact]
+        public void UblFiles_KeepWhatTheirClassesDoNotHoldThroughTheRoundTrip()
+        {
+            AssertRoundTrip<Despatch.DespatchAdviceType>("despatch.xml", (d, uuid) => d.UUID.Value = uuid);
+            AssertRoundTrip<Invoice.InvoiceType>("invoice.xml", (d, uuid) => d.UUID.Value = uuid);
+            AssertRoundTrip<Receipt.ReceiptAdviceType>("receiptadvice.xml", (d, uuid) => d.UUID.Value = uuid);
+        }
+
+        static void AssertRoundTrip<T>(string file, Action<T, string> setUuid) where T : UblDocument<T>
+        {
+            var source = XDocument.Load(System.IO.Path.Combine("Data", file));
+            var document = UblDocument<T>.DeserializeF(source.ToString());
+            string uuid = Guid.NewGuid().ToString();
+            setUuid(document, uuid);
+            var output = XDocument.Parse(document.SerializeF());
+            Assert.Equal(Shape(source), Shape(output));
+            Assert.Equal(uuid, output.Root.Element(XName.Get("UUID", Ns.Cbc)).Value);
+        }
+
+        /// <summary>Each element's name and its attributes (namespace declarations aside), in document order.</summary>
+        static List<string> Shape(XDocument ubl)
+        {
+            return ubl.Root.DescendantsAndSelf().Select(e => e.Name + string.Concat(e.Attributes().Where(a => !a.IsNamespaceDeclaration)
+                .OrderBy(a => a.Name.ToString()).Select(a => " " + a.Name + "=" + a.Value))).ToList();
         }
 
         [Fact]

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using System.Xml.Serialization;
 
 namespace elbelia.common.Ubltr
@@ -21,10 +23,17 @@ namespace elbelia.common.Ubltr
     /// </summary>
     public abstract class UblDocument<T> where T : UblDocument<T>
     {
+        /// <summary>DeserializeF'in okuduğu XML: SerializeF, sınıfın tutmadığı eleman ve öznitelikleri buradan geri koyar</summary>
+        [XmlIgnore] public string SourceXml;
+
         public static T DeserializeF(string xml)
         {
             using (var reader = new StringReader(xml))
-                return (T)Tools.GetXmlSerializer(typeof(T)).Deserialize(reader);
+            {
+                var document = (T)Tools.GetXmlSerializer(typeof(T)).Deserialize(reader);
+                document.SourceXml = xml;
+                return document;
+            }
         }
 
         public string SerializeF()
@@ -33,11 +42,44 @@ namespace elbelia.common.Ubltr
             prefixes.Add("cac", Ns.Cac);
             prefixes.Add("cbc", Ns.Cbc);
             prefixes.Add("ext", Ns.Ext);
+            XDocument output;
+            using (var stream = new MemoryStream())
+            {
+                Tools.GetXmlSerializer(typeof(T)).Serialize(stream, this, prefixes);
+                stream.Position = 0;
+                output = XDocument.Load(stream);
+            }
+            if (SourceXml != null)
+                Restore(XDocument.Parse(SourceXml).Root, output.Root);
             using (var stream = new MemoryStream())
             {
                 using (var writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true }))
-                    Tools.GetXmlSerializer(typeof(T)).Serialize(writer, this, prefixes);
+                    output.Save(writer);
                 return Encoding.UTF8.GetString(stream.ToArray());
+            }
+        }
+
+        /// <summary>
+        /// Kaynağın çıktıda olmayan her elemanını, kaynakta kendinden önce gelen elemanın arkasına koyar;
+        /// eşleşen elemanlara (aynı ad, aynı adlı kardeşler arasında aynı sıra) eksik özniteliklerini verir ve içlerine iner.
+        /// Nesnenin tuttuğu değerler olduğu gibi kalır.
+        /// </summary>
+        static void Restore(XElement source, XElement output)
+        {
+            foreach (var attribute in source.Attributes())
+                if (!attribute.IsNamespaceDeclaration && output.Attribute(attribute.Name) == null)
+                    output.SetAttributeValue(attribute.Name, attribute.Value);
+            XElement previous = null;
+            foreach (var element in source.Elements())
+            {
+                var match = output.Elements(element.Name).ElementAtOrDefault(element.ElementsBeforeSelf(element.Name).Count());
+                if (match != null)
+                    Restore(element, match);
+                else if (previous == null)
+                    output.AddFirst(match = new XElement(element));
+                else
+                    previous.AddAfterSelf(match = new XElement(element));
+                previous = match;
             }
         }
     }
