@@ -37,9 +37,13 @@ public abstract class SoapService
     {
         var envelope = await XDocument.LoadAsync(context.Request.Body, LoadOptions.None, context.RequestAborted);
         var request = envelope.Root.Element(Soap + "Body").Elements().First();
+        // SOAP 1.1 routes on the SOAPAction header: its operation's request element must be the body's
+        string action = context.Request.Headers["SOAPAction"].ToString().Trim('"');
         XElement answer;
         try
         {
+            if (action.Substring(action.LastIndexOf('/') + 1) + "Request" != request.Name.LocalName)
+                throw new ServiceFault(40, "Bilinmeyen işlem: " + action);
             lock (Store)
                 answer = Answer(request.Name.LocalName, request);
         }

@@ -44,7 +44,7 @@ namespace ConnectorClientSampleCommon.ZalmezoIrsaliyeService
         [OperationContract, XmlSerializerFormat(SupportFaults = true), FaultContract(typeof(REQUEST_ERRORType), Name = "REQUEST_ERROR")]
         SendDespatchResponseWithServerSignResponse SendDespatchResponseWithServerSign(SendDespatchResponseWithServerSignRequest request);
 
-        [OperationContract, XmlSerializerFormat(SupportFaults = true), FaultContract(typeof(REQUEST_ERRORType), Name = "REQUEST_ERROR")]
+        [OperationContract(Name = "SendDespatchResponse"), XmlSerializerFormat(SupportFaults = true), FaultContract(typeof(REQUEST_ERRORType), Name = "REQUEST_ERROR")]
         SendDespatchResponseResponse SendDespatchUblResponse(SendDespatchResponseRequest request);
 
         [OperationContract, XmlSerializerFormat(SupportFaults = true), FaultContract(typeof(REQUEST_ERRORType), Name = "REQUEST_ERROR")]
