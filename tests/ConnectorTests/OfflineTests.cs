@@ -96,11 +96,22 @@ namespace ConnectorTests
         }
 
         [Fact]
-        public void UblFiles_KeepWhatTheirClassesDoNotHoldThroughTheRoundTrip()
+        public void UblFiles_KeepWhatTheirClassesDoNotHoldButNotWhatTheObjectDropped()
         {
             AssertRoundTrip<Despatch.DespatchAdviceType>("despatch.xml", (d, uuid) => d.UUID.Value = uuid);
             AssertRoundTrip<Invoice.InvoiceType>("invoice.xml", (d, uuid) => d.UUID.Value = uuid);
             AssertRoundTrip<Receipt.ReceiptAdviceType>("receiptadvice.xml", (d, uuid) => d.UUID.Value = uuid);
+
+            // what the object removed or cleared stays out
+            var despatch = Despatch.DespatchAdviceType.DeserializeF(XDocument.Load(System.IO.Path.Combine("Data", "despatch.xml")).ToString());
+            despatch.DespatchLine = despatch.DespatchLine.Take(1).ToArray();
+            despatch.OrderReference = null;
+            despatch.Shipment.ShipmentStage[0].TransportMeans.RoadTransport.LicensePlateID.schemeID = null;
+            var written = XDocument.Parse(despatch.SerializeF()).Root;
+            Assert.Single(written.Elements(XName.Get("DespatchLine", Ns.Cac)));
+            Assert.Empty(written.Elements(XName.Get("OrderReference", Ns.Cac)));
+            Assert.Null(written.Descendants(XName.Get("LicensePlateID", Ns.Cbc)).Single().Attribute("schemeID"));
+            Assert.Equal("tr", written.Element(XName.Get("Note", Ns.Cbc)).Attribute("languageID").Value);
         }
 
         static void AssertRoundTrip<T>(string file, Action<T, string> setUuid) where T : UblDocument<T>

@@ -25,12 +25,15 @@ namespace elbelia.common.Ubltr
     {
         /// <summary>DeserializeF'in okuduğu XML: SerializeF, sınıfın tutmadığı eleman ve öznitelikleri buradan geri koyar</summary>
         [XmlIgnore] public string SourceXml;
+        // Okunan belgeden sınıfın tuttuğu kısım: nesneden silinen ya da boşaltılan eleman ve öznitelikler kaynaktan geri konmaz
+        XElement held;
 
         public static T DeserializeF(string xml)
         {
             using (var reader = new StringReader(xml))
             {
                 var document = (T)Tools.GetXmlSerializer(typeof(T)).Deserialize(reader);
+                document.held = XDocument.Parse(document.SerializeF()).Root;
                 document.SourceXml = xml;
                 return document;
             }
@@ -50,7 +53,7 @@ namespace elbelia.common.Ubltr
                 output = XDocument.Load(stream);
             }
             if (SourceXml != null)
-                Restore(XDocument.Parse(SourceXml).Root, output.Root);
+                Restore(XDocument.Parse(SourceXml).Root, held, output.Root);
             using (var stream = new MemoryStream())
             {
                 using (var writer = XmlWriter.Create(stream, new XmlWriterSettings { Encoding = new UTF8Encoding(false), Indent = true }))
@@ -60,21 +63,24 @@ namespace elbelia.common.Ubltr
         }
 
         /// <summary>
-        /// Kaynağın çıktıda olmayan her elemanını, kaynakta kendinden önce gelen elemanın arkasına koyar;
-        /// eşleşen elemanlara (aynı ad, aynı adlı kardeşler arasında aynı sıra) eksik özniteliklerini verir ve içlerine iner.
+        /// Kaynağın ne çıktıda ne sınıfın tuttuğu kısımda (held) olan her elemanını, kaynakta kendinden önce gelen elemanın arkasına koyar;
+        /// eşleşen elemanlara (aynı ad, aynı adlı kardeşler arasında aynı sıra) held'de de olmayan eksik özniteliklerini verir ve içlerine iner.
         /// Nesnenin tuttuğu değerler olduğu gibi kalır.
         /// </summary>
-        static void Restore(XElement source, XElement output)
+        static void Restore(XElement source, XElement held, XElement output)
         {
             foreach (var attribute in source.Attributes())
-                if (!attribute.IsNamespaceDeclaration && output.Attribute(attribute.Name) == null)
+                if (!attribute.IsNamespaceDeclaration && output.Attribute(attribute.Name) == null && held?.Attribute(attribute.Name) == null)
                     output.SetAttributeValue(attribute.Name, attribute.Value);
             XElement previous = null;
             foreach (var element in source.Elements())
             {
                 var match = output.Elements(element.Name).ElementAtOrDefault(element.ElementsBeforeSelf(element.Name).Count());
+                var kept = held?.Elements(element.Name).ElementAtOrDefault(element.ElementsBeforeSelf(element.Name).Count());
                 if (match != null)
-                    Restore(element, match);
+                    Restore(element, kept, match);
+                else if (kept != null)
+                    continue;
                 else if (previous == null)
                     output.AddFirst(match = new XElement(element));
                 else
