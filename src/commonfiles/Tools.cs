@@ -72,6 +72,7 @@ namespace elbelia.common
                 i++;
             }
             sb.AppendLine("-------------------------------------------------------------------");
+            logger.Error(Tools.logPattern, logger.Name, sb.ToString());
 
             return sb.ToString();
         }

@@ -49,11 +49,13 @@ namespace ConnectorTests
         }
 
         [Fact]
-        public void LogError_ListsEachInnerException()
+        public void LogError_LogsAndListsEachInnerException()
         {
+            Env.ClearLog();
             var text = Tools.logError(NLog.LogManager.GetLogger("test"), new Exception("dış", new InvalidOperationException("iç")));
             Assert.Contains("Hata:1: System.Exception: dış", text);
             Assert.Contains("Hata:2: System.InvalidOperationException: iç", text);
+            Assert.Equal(new[] { "test|" + text }, Env.Log);
         }
 
         [Fact]
