@@ -23,8 +23,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
         public string ZALMEZOPassw;
         public string ZALMEZOPostBox;
 
-        public EFaturaZALMEZOConnectorLibrary(string url)
+        /// <summary>ZALMEZOServer alanı kurucuda okunur: değerlerini buradan verin (server 5: PROD, diğerleri TEST).</summary>
+        public EFaturaZALMEZOConnectorLibrary(string url, int server = 0)
         {
+            ZALMEZOServer = server;
             var binding = new BasicHttpBinding
             {
                 Name = "IntegrationServiceSoap",

@@ -60,8 +60,13 @@ namespace CurrentZALMEZOConnectorClientLibrary
         #endregion Fields
         #region Constructor
 
-        public EMailZALMEZOConnectorLibrary(string url)
+        /// <summary>ZALMEZOServer ve ZALMEZOProxy* alanları kurucuda okunur: değerlerini buradan verin (server 5: PROD, diğerleri TEST).</summary>
+        public EMailZALMEZOConnectorLibrary(string url, int server = 0, string proxyServer = null, string proxyUser = null, string proxyPassw = null)
         {
+            ZALMEZOServer = server;
+            ZALMEZOProxyServer = proxyServer;
+            ZALMEZOProxyUser = proxyUser;
+            ZALMEZOProxyPassw = proxyPassw;
             var riderWebAPI = new BasicHttpBinding
             {
                 Name = "IntegrationServiceSoap",
@@ -177,10 +182,13 @@ namespace CurrentZALMEZOConnectorClientLibrary
                 loginReq.REQUEST_HEADER.ACTION_DATE = DateTime.Now;
                 loginReq.REQUEST_HEADER.ACTION_DATESpecified = true;
                 loginReq.REQUEST_HEADER.APPLICATION_NAME = "ZALMEZO MINI CONNECTOR v1.0";
-                loginReq.REQUEST_HEADER.CHANNEL_NAME = "TEST";
-                loginReq.REQUEST_HEADER.COMPRESSED = "N";
-                loginReq.REQUEST_HEADER.HOSTNAME = "client01.example";
-                loginReq.REQUEST_HEADER.REASON = "E-fatura/E-Arşiv gönder-al testleri için";
+                if (ZALMEZOServer != 5) // PROD'da kurucunun zarf bilgileri kalır
+                {
+                    loginReq.REQUEST_HEADER.CHANNEL_NAME = "TEST";
+                    loginReq.REQUEST_HEADER.COMPRESSED = "N";
+                    loginReq.REQUEST_HEADER.HOSTNAME = "client01.example";
+                    loginReq.REQUEST_HEADER.REASON = "E-fatura/E-Arşiv gönder-al testleri için";
+                }
                 LoginResponse resp = _service.Login(loginReq);
                 if (!string.IsNullOrEmpty(resp.SESSION_ID))
                 {

@@ -39,8 +39,13 @@ namespace CurrentZALMEZOConnectorClientLibrary
         private static NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         static Regex timeZoneRegex = new Regex(@"(\d{2}:\d{2}:\d{2})(\.\d{7}[\+|-]\d{2}:\d{2})");
 
-        public EIrsaliyeZALMEZOConnectorLibrary(string url)
+        /// <summary>ZALMEZOServer ve ZALMEZOProxy* alanları kurucuda okunur: değerlerini buradan verin (server 5: PROD, diğerleri TEST).</summary>
+        public EIrsaliyeZALMEZOConnectorLibrary(string url, int server = 0, string proxyServer = null, string proxyUser = null, string proxyPassw = null)
         {
+            this.ZALMEZOServer = server;
+            this.ZALMEZOProxyServer = proxyServer;
+            this.ZALMEZOProxyUser = proxyUser;
+            this.ZALMEZOProxyPassw = proxyPassw;
             BasicHttpBinding httpsbinding = new BasicHttpBinding();
             httpsbinding.Name = "IntegrationServiceSoap";
             httpsbinding.CloseTimeout = TimeSpan.Parse("00:01:00");
@@ -113,10 +118,13 @@ namespace CurrentZALMEZOConnectorClientLibrary
                 request.REQUEST_HEADER.ACTION_DATE = DateTime.Now;
                 request.REQUEST_HEADER.ACTION_DATESpecified = true;
                 request.REQUEST_HEADER.APPLICATION_NAME = "ZALMEZO MINI CONNECTOR v1.0";
-                request.REQUEST_HEADER.CHANNEL_NAME = "TEST";
-                request.REQUEST_HEADER.COMPRESSED = "N";
-                request.REQUEST_HEADER.HOSTNAME = "host01.example";
-                request.REQUEST_HEADER.REASON = "E-fatura/E-Arşiv gönder-al testleri için";
+                if (this.ZALMEZOServer != 5) // PROD'da kurucunun zarf bilgileri kalır
+                {
+                    request.REQUEST_HEADER.CHANNEL_NAME = "TEST";
+                    request.REQUEST_HEADER.COMPRESSED = "N";
+                    request.REQUEST_HEADER.HOSTNAME = "host01.example";
+                    request.REQUEST_HEADER.REASON = "E-fatura/E-Arşiv gönder-al testleri için";
+                }
 
                 LoginResponse response = _service.Login(request);
                 this._requestHeader.SESSION_ID = response.SESSION_ID;
