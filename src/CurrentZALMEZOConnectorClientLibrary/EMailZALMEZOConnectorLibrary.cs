@@ -437,7 +437,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
         {
             var testInvoices = new List<InvoiceType>();
 
-            for (int i = startinvoiceserial; i <= ((startinvoiceserial + count)); i++)
+            for (int i = startinvoiceserial; i < ((startinvoiceserial + count)); i++)
             {
 
                 InvoiceType HRInvoice = new InvoiceType()

@@ -76,7 +76,7 @@ namespace ConnectorTests
             Assert.Equal(3, sender.Test_GetDespatch(limit: 100).Count(d => d.ID == id && d.HEADER.STATUS == "LOAD"));
 
             sender.Test_LoadDespatchMultiTest(file, 3, generateDespatchNumberOnLoad: true, serialRequested: "NUM");
-            var numbered = sender.Test_GetDespatch(limit: 3);
+            var numbered = sender.Test_GetDespatch(true, limit: 3);
             Assert.Equal(3, numbered.Select(d => d.ID).Distinct().Count());
             Assert.All(numbered, d => Assert.Matches("^NUM" + DateTime.Now.Year + @"\d{9}$", d.ID));
             Assert.Contains("<cbc:ID>" + numbered[0].ID + "</cbc:ID>", Text(numbered[0].CONTENT.Value));
@@ -91,7 +91,7 @@ namespace ConnectorTests
 
             foreach (string type in new[] { "XML", "ZIP", "PDF" })
             {
-                Assert.Equal(id, sender.Test_GetDespatch(uuid: uuid, contenttype: type).Single().ID);
+                Assert.Equal(id, sender.Test_GetDespatch(true, uuid, type).Single().ID);
                 Assert.StartsWith("UUID=" + uuid + "\tID=" + id + "\tSTATUS=LOAD\tSTATUS_DESCRIPTION=TASLAK\tFROM=urn:mail:defaultgb@edmbilisim.com.tr",
                     File.ReadAllText(Path.Combine(Env.Work, "GetDespatch - List.txt")));
             }

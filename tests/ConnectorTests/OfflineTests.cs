@@ -22,13 +22,13 @@ namespace ConnectorTests
         class DespatchFactory : EIrsaliyeZALMEZOConnectorLibrary
         {
             public DespatchFactory() : base("https://localhost/") { }
-            public List<Despatch.DespatchAdviceType> Create() { return CreateDespatchAdviceTypeTestObject("ABC", 7, 1); }
+            public List<Despatch.DespatchAdviceType> Create() { return CreateDespatchAdviceTypeTestObject("ABC", 7, 2); }
         }
 
         class InvoiceFactory : EMailZALMEZOConnectorLibrary
         {
             public InvoiceFactory() : base("https://localhost/") { }
-            public List<Invoice.InvoiceType> Create() { return CreateInvoiceTypeTestObject("FTR", 3, 0); }
+            public List<Invoice.InvoiceType> Create() { return CreateInvoiceTypeTestObject("FTR", 3, 1); }
         }
 
         [Theory]

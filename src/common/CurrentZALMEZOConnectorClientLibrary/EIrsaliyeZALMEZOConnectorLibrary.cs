@@ -366,7 +366,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     LIMIT = limit,
                     UUID = uuid
                 };
-                request.HEADER_ONLY = "N"; //if Y yollayacak olursa zarf xml ve content gelmeyecek..
+                request.HEADER_ONLY = downloadcontent ? "N" : "Y"; //if Y yollayacak olursa zarf xml ve content gelmeyecek..
                 request.DESPATCH_CONTENT_TYPE = contenttype == "XML" ? DESPATCH_CONTENT_TYPE.XML :
                                                 contenttype == "PDF" ? DESPATCH_CONTENT_TYPE.PDF :
                                                 contenttype == "ZIP" ? DESPATCH_CONTENT_TYPE.ZIP :
@@ -1176,7 +1176,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
         protected List<DespatchAdviceType> CreateDespatchAdviceTypeTestObject(string serial, int startdespatchserial, int count)
         {
             List<DespatchAdviceType> lines = new List<DespatchAdviceType>();
-            for (int despatchserial = startdespatchserial; despatchserial <= startdespatchserial + count; despatchserial++)
+            for (int despatchserial = startdespatchserial; despatchserial < startdespatchserial + count; despatchserial++)
             {
                 var despatch = new DespatchAdviceType
                 {
