@@ -192,23 +192,23 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     if (irsaliye.ID == null) irsaliye.ID = new IDType();
                     if (!string.IsNullOrEmpty(invoiceid)) irsaliye.ID.Value = invoiceid;
 
-                    if (string.IsNullOrEmpty(receiverVKNTCKN)) receiverVKNTCKN = irsaliye.DeliveryCustomerParty.Party.PartyIdentification.Where(t => t.ID.schemeID == "VKN" || t.ID.schemeID == "TCKN").First().ID.Value;
-                    if (string.IsNullOrEmpty(senderVKNTCKN)) senderVKNTCKN = irsaliye.DespatchSupplierParty.Party.PartyIdentification.Where(t => t.ID.schemeID == "VKN" || t.ID.schemeID == "TCKN").First().ID.Value;
+                    string fileReceiverVKNTCKN = !string.IsNullOrEmpty(receiverVKNTCKN) ? receiverVKNTCKN : irsaliye.DeliveryCustomerParty.Party.PartyIdentification.Where(t => t.ID.schemeID == "VKN" || t.ID.schemeID == "TCKN").First().ID.Value;
+                    string fileSenderVKNTCKN = !string.IsNullOrEmpty(senderVKNTCKN) ? senderVKNTCKN : irsaliye.DespatchSupplierParty.Party.PartyIdentification.Where(t => t.ID.schemeID == "VKN" || t.ID.schemeID == "TCKN").First().ID.Value;
 
                     if (generateInvoiceID) irsaliye.ID.Value = "ABC2009123456789";
 
                     CheckUserRequest checkUserRequest = new CheckUserRequest();
                     checkUserRequest.USER = new GIBUSER();
-                    checkUserRequest.USER.IDENTIFIER = receiverVKNTCKN;
+                    checkUserRequest.USER.IDENTIFIER = fileReceiverVKNTCKN;
                     checkUserRequest.REQUEST_HEADER = _requestHeader;
                     GIBUSER[] kullanicilar = _service.CheckUser(checkUserRequest);
 
                     DESPATCH invoice = new DESPATCH();
                     invoice.HEADER = new DESPATCHHEADER()
                     {
-                        SENDER = senderVKNTCKN,
+                        SENDER = fileSenderVKNTCKN,
                         FROM = gb,
-                        RECEIVER = receiverVKNTCKN,
+                        RECEIVER = fileReceiverVKNTCKN,
                         TO = pk,
                         EARCHIVE = false,
                     };
