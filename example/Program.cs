@@ -31,15 +31,21 @@ namespace Example
             // e-İrsaliye: today's copy of the despatch, loaded as a draft, then sent.
             var irsaliye = new EIrsaliyeZALMEZOConnectorLibrary(url + "EIrsaliye") { ZALMEZOLogin = user, ZALMEZOPassw = password };
             Console.WriteLine("e-İrsaliye session: " + irsaliye.ZALMEZOGetSession());
-            var despatch = DespatchAdviceType.DeserializeF(File.ReadAllText(despatchFile));
-            despatch.IssueDate.Value = DateTime.Today;
-            string todaysDespatch = Path.Combine(output, Path.GetFileName(despatchFile));
-            File.WriteAllText(todaysDespatch, despatch.SerializeF());
-            irsaliye.Test_LoadDespatchMultiTest(todaysDespatch);
-            irsaliye.SendDespatchMultiple(output, new[] { Path.GetFileName(todaysDespatch) });
-            foreach (var item in irsaliye.Test_GetDespatch())
-                Console.WriteLine($"despatch ID={item.ID} UUID={item.UUID} STATUS={item.HEADER.STATUS} {item.HEADER.STATUS_DESCRIPTION}");
-            irsaliye.ZALMEZOCloseSession();
+            try
+            {
+                var despatch = DespatchAdviceType.DeserializeF(File.ReadAllText(despatchFile));
+                despatch.IssueDate.Value = DateTime.Today;
+                string todaysDespatch = Path.Combine(output, Path.GetFileName(despatchFile));
+                File.WriteAllText(todaysDespatch, despatch.SerializeF());
+                irsaliye.Test_LoadDespatchMultiTest(todaysDespatch);
+                irsaliye.SendDespatchMultiple(output, new[] { Path.GetFileName(todaysDespatch) });
+                foreach (var item in irsaliye.Test_GetDespatch())
+                    Console.WriteLine($"despatch ID={item.ID} UUID={item.UUID} STATUS={item.HEADER.STATUS} {item.HEADER.STATUS_DESCRIPTION}");
+            }
+            finally
+            {
+                irsaliye.ZALMEZOCloseSession();
+            }
 
             // e-Fatura: one StressTester thread sends the invoice.
             var fatura = new EFaturaZALMEZOConnectorLibrary(url + "EFatura") { ZALMEZOLogin = user, ZALMEZOPassw = password };
