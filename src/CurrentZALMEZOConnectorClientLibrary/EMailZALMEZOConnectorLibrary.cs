@@ -335,6 +335,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     }
 
                     //exit while
+                    maxreturn = 0;
                     break;
                 }
                 catch (FaultException<REQUEST_ERRORType> ex)//response error

@@ -96,7 +96,9 @@ namespace ConnectorTests
             fatura.ZALMEZOGetSession();
             Assert.StartsWith("OK ", fatura.SendInvoiceMultiple(dir, ids.Select(id => Path.GetFileName(Env.Prepare("invoice.xml", dir, id, Guid.NewGuid().ToString()))).ToArray()));
 
-            var boxes = Env.CloseBoxes(() => EMail(Env.Setting("SenderPassword")).GetEMail());
+            int read = 1;
+            var boxes = Env.CloseBoxes(() => read = EMail(Env.Setting("SenderPassword")).GetEMail());
+            Assert.Equal(0, read);
             Assert.StartsWith("|GetInvoice Total second:", boxes[0]);
             Assert.All(boxes.Skip(1), b => Assert.Contains("Document Type: INVOICE", b));
             foreach (string id in ids)
