@@ -105,7 +105,7 @@ namespace ConnectorTests
             AssertRoundTrip<Receipt.ReceiptAdviceType>("receiptadvice.xml", (d, uuid) => d.UUID.Value = uuid);
 
             // what the object removed or cleared stays out
-            var despatch = Despatch.DespatchAdviceType.DeserializeF(XDocument.Load(System.IO.Path.Combine("Data", "despatch.xml")).ToString());
+            var despatch = Despatch.DespatchAdviceType.DeserializeF(System.IO.File.ReadAllText(System.IO.Path.Combine("Data", "despatch.xml")));
             despatch.DespatchLine = despatch.DespatchLine.Take(1).ToArray();
             despatch.OrderReference = null;
             despatch.Shipment.ShipmentStage[0].TransportMeans.RoadTransport.LicensePlateID.schemeID = null;

@@ -75,8 +75,9 @@ namespace elbelia.common.Ubltr
             XElement previous = null;
             foreach (var element in source.Elements())
             {
-                var match = output.Elements(element.Name).ElementAtOrDefault(element.ElementsBeforeSelf(element.Name).Count());
-                var kept = held?.Elements(element.Name).ElementAtOrDefault(element.ElementsBeforeSelf(element.Name).Count());
+                int index = element.ElementsBeforeSelf(element.Name).Count();
+                var match = output.Elements(element.Name).ElementAtOrDefault(index);
+                var kept = held?.Elements(element.Name).ElementAtOrDefault(index);
                 if (match != null)
                     Restore(element, kept, match);
                 else if (kept != null)
