@@ -113,10 +113,10 @@ namespace elbelia.common
 
         public static string GetCurrencyText(double amount, string currency)
         {
-            string str = amount.ToString("F2").Replace('.', ',');
-            string text = str.Substring(0, str.IndexOf(','));
-            string text2 = str.Substring(str.IndexOf(',') + 1, 2);
-            string[] texts = new string[]
+            string amountText = amount.ToString("F2").Replace('.', ',');
+            string integerPart = amountText.Substring(0, amountText.IndexOf(','));
+            string fractionPart = amountText.Substring(amountText.IndexOf(',') + 1, 2);
+            string[] ones = new string[]
             {
 				"",
 				"BİR",
@@ -129,7 +129,7 @@ namespace elbelia.common
 				"SEKİZ",
 				"DOKUZ"
 			};
-            string[] texts2 = new string[]
+            string[] tens = new string[]
             {
 				"",
 				"ON",
@@ -142,7 +142,7 @@ namespace elbelia.common
 				"SEKSEN",
 				"DOKSAN"
 			};
-            string[] texts3 = new string[]
+            string[] scales = new string[]
             {
 				"KATRİLYON",
 				"TRİLYON",
@@ -151,57 +151,57 @@ namespace elbelia.common
 				"BİN",
 				""
 			};
-            int num = 6;
-            text = text.PadLeft(num * 3, '0');
-            string text3 = "";
-            for (int i = 0; i < num * 3; i += 3)
+            int groupCount = scales.Length;
+            integerPart = integerPart.PadLeft(groupCount * 3, '0');
+            string result = "";
+            for (int i = 0; i < groupCount * 3; i += 3)
             {
-                string str2 = "";
-                if (text.Substring(i, 1) != "0")
+                string groupText = "";
+                if (integerPart.Substring(i, 1) != "0")
                 {
-                    str2 += texts[Convert.ToInt32(text.Substring(i, 1))] + "YÜZ";
+                    groupText += ones[Convert.ToInt32(integerPart.Substring(i, 1))] + "YÜZ";
                 }
-                if (str2 == "BİRYÜZ")
+                if (groupText == "BİRYÜZ")
                 {
-                    str2 = "YÜZ";
+                    groupText = "YÜZ";
                 }
-                str2 += texts2[Convert.ToInt32(text.Substring(i + 1, 1))];
-                str2 += texts[Convert.ToInt32(text.Substring(i + 2, 1))];
-                if (str2 != "")
+                groupText += tens[Convert.ToInt32(integerPart.Substring(i + 1, 1))];
+                groupText += ones[Convert.ToInt32(integerPart.Substring(i + 2, 1))];
+                if (groupText != "")
                 {
-                    str2 += texts3[i / 3];
+                    groupText += scales[i / 3];
                 }
-                if (str2 == "BİRBİN")
+                if (groupText == "BİRBİN")
                 {
-                    str2 = "BİN";
+                    groupText = "BİN";
                 }
-                text3 += str2;
+                result += groupText;
             }
-            if (text3 != "")
+            if (result != "")
             {
-                text3 += GetCurrenyText(currency);
+                result += GetCurrencyUnitText(currency);
             }
-            int length = text3.Length;
-            if (text2.Substring(0, 1) != "0")
+            int integerTextLength = result.Length;
+            if (fractionPart.Substring(0, 1) != "0")
             {
-                text3 += texts2[Convert.ToInt32(text2.Substring(0, 1))];
+                result += tens[Convert.ToInt32(fractionPart.Substring(0, 1))];
             }
-            if (text2.Substring(1, 1) != "0")
+            if (fractionPart.Substring(1, 1) != "0")
             {
-                text3 += texts[Convert.ToInt32(text2.Substring(1, 1))];
+                result += ones[Convert.ToInt32(fractionPart.Substring(1, 1))];
             }
-            if (text3.Length > length)
+            if (result.Length > integerTextLength)
             {
-                text3 += GetMinCurreny(currency);
+                result += GetSubunitText(currency);
             }
             else
             {
-                text3 = text3 + "SIFIR" + GetMinCurreny(currency);
+                result = result + "SIFIR" + GetSubunitText(currency);
             }
-            return "Yazı ile " + text3;
+            return "Yazı ile " + result;
         }
 
-        private static string GetCurrenyText(string currency)
+        private static string GetCurrencyUnitText(string currency)
         {
             if (currency != null)
             {
@@ -221,19 +221,19 @@ namespace elbelia.common
             return "";
         }
 
-        private static string GetMinCurreny(string curreny)
+        private static string GetSubunitText(string currency)
         {
-            if (curreny != null)
+            if (currency != null)
             {
-                if (curreny == "TRY" || curreny == "TRL")
+                if (currency == "TRY" || currency == "TRL")
                 {
                     return " Kr.";
                 }
-                if (curreny == "USD")
+                if (currency == "USD")
                 {
                     return " Cent.";
                 }
-                if (curreny == "EUR")
+                if (currency == "EUR")
                 {
                     return " Cent.";
                 }
