@@ -67,7 +67,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
             ZALMEZOProxyServer = proxyServer;
             ZALMEZOProxyUser = proxyUser;
             ZALMEZOProxyPassw = proxyPassw;
-            var riderWebAPI = new BasicHttpBinding
+            var httpsbinding = new BasicHttpBinding
             {
                 Name = "IntegrationServiceSoap",
                 CloseTimeout = TimeSpan.Parse("00:01:00"),
@@ -117,22 +117,21 @@ namespace CurrentZALMEZOConnectorClientLibrary
             {
                 return sslerror == System.Net.Security.SslPolicyErrors.None;
             };
-            // Not EndpointAddress
-            var addressAsUrl = new EndpointAddress(new Uri(url));
+            var endpoint = new EndpointAddress(new Uri(url));
             if (!string.IsNullOrEmpty(ZALMEZOProxyServer))
             {
                 // Proxy basic identity check
                 if (!string.IsNullOrEmpty(ZALMEZOProxyUser))
-                    riderWebAPI.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Basic;
+                    httpsbinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Basic;
                 else
-                    riderWebAPI.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
+                    httpsbinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
 
                 // UseDefaultWebProxy false zorunlu..
-                riderWebAPI.UseDefaultWebProxy = false;
-                riderWebAPI.ProxyAddress = new Uri(string.Format("http://{0}", ZALMEZOProxyServer.Trim()));
+                httpsbinding.UseDefaultWebProxy = false;
+                httpsbinding.ProxyAddress = new Uri(string.Format("http://{0}", ZALMEZOProxyServer.Trim()));
             }
             // Service instance creation
-            _service = new EMessageZALMEZOPortClient(riderWebAPI, addressAsUrl);
+            _service = new EMessageZALMEZOPortClient(httpsbinding, endpoint);
             // Proxy için kullanıcı şifre bilgisi.
             if (!string.IsNullOrEmpty(ZALMEZOProxyServer) && !string.IsNullOrEmpty(ZALMEZOProxyUser))
             {
@@ -291,7 +290,6 @@ namespace CurrentZALMEZOConnectorClientLibrary
             int maxreturn = 1;
             Exception exp = null;//exp!=null maxreturn = 1
             Exception expsys = null;//expsys!=null maxreturn = -1
-            string fileName = string.Empty;
 
             for (int i = 1; i <= sessionTryCount; i++)
             {
@@ -357,7 +355,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     if (exp.Message.Contains(_sessionDestroyedMessage))
                     {
                         exp = null;
-                        ZALMEZOGetSession(i, (i == 2 ? 1 : 0));
+                        ZALMEZOGetSession(i, (i == sessionTryCount ? 1 : 0));
                     }
                     else
                     {
@@ -432,7 +430,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
 
         #endregion Methods
 
-        #region Tets Miscs
+        #region Test Miscs
 
         protected List<InvoiceType> CreateInvoiceTypeTestObject(string serial, int startinvoiceserial, int count)
         {
@@ -441,7 +439,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
             for (int i = startinvoiceserial; i < ((startinvoiceserial + count)); i++)
             {
 
-                InvoiceType HRInvoice = new InvoiceType()
+                InvoiceType invoice = new InvoiceType()
                 {
                     UBLExtensions = new UBLExtensionType[]
                        {
@@ -462,7 +460,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
 
                     DocumentCurrencyCode = new DocumentCurrencyCodeType() { Value = "TRY" }
                 };
-                HRInvoice.Signature = new SignatureType1[]
+                invoice.Signature = new SignatureType1[]
                    {
                         new SignatureType1()
                         {
@@ -496,18 +494,18 @@ namespace CurrentZALMEZOConnectorClientLibrary
                             },
                             DigitalSignatureAttachment=new AttachmentType()
                             {
-                                ExternalReference = new ExternalReferenceType() { URI = new URIType() { Value = "#Signature_" + HRInvoice.ID.Value } }
+                                ExternalReference = new ExternalReferenceType() { URI = new URIType() { Value = "#Signature_" + invoice.ID.Value } }
                             }
                         }
 
                    };
-                HRInvoice.AdditionalDocumentReference = new DocumentReferenceType[1]{ new DocumentReferenceType()
+                invoice.AdditionalDocumentReference = new DocumentReferenceType[1]{ new DocumentReferenceType()
                                   { 
                                     ID=new IDType(){Value= Guid.NewGuid().ToString()},
                                     IssueDate=new IssueDateType(){Value=DateTime.Now},
                                     Attachment=new AttachmentType(){EmbeddedDocumentBinaryObject=  new EmbeddedDocumentBinaryObjectType()
                                     {  
-                                         filename =HRInvoice.ID.Value+".xslt",
+                                         filename =invoice.ID.Value+".xslt",
                                          characterSetCode="UTF-8",
                                          encodingCode="Base64",
                                          mimeCode="application/xml",
@@ -515,7 +513,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                                     }}}};
 
 
-                HRInvoice.AccountingSupplierParty = new SupplierPartyType()
+                invoice.AccountingSupplierParty = new SupplierPartyType()
                     {
                         Party = new PartyType()
                         {
@@ -549,7 +547,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
 
                         }
                     };
-                HRInvoice.AccountingCustomerParty = new CustomerPartyType()
+                invoice.AccountingCustomerParty = new CustomerPartyType()
                     {
                         Party = new PartyType()
                         {
@@ -579,7 +577,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                                         }
                         }
                     };
-                HRInvoice.TaxTotal = new TaxTotalType[1]{  new TaxTotalType()
+                invoice.TaxTotal = new TaxTotalType[1]{  new TaxTotalType()
                     {
                          TaxAmount = new TaxAmountType(){ currencyID = "TRY", Value = new decimal(3600) },
                           TaxSubtotal = new TaxSubtotalType[1]{  new TaxSubtotalType()
@@ -595,7 +593,7 @@ namespace CurrentZALMEZOConnectorClientLibrary
                                          }
                                   }
                     }};
-                HRInvoice.LegalMonetaryTotal = new MonetaryTotalType()
+                invoice.LegalMonetaryTotal = new MonetaryTotalType()
                     {
                      LineExtensionAmount = new LineExtensionAmountType() { currencyID = "TRY",Value =new decimal(20000) },
                      TaxExclusiveAmount = new TaxExclusiveAmountType() { currencyID = "TRY",Value =new decimal(20000)},
@@ -632,10 +630,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
 
                 lines.Add(invoiceline);
 
-                HRInvoice.InvoiceLine = lines.ToArray();
-                HRInvoice.LineCountNumeric = new LineCountNumericType() { Value = lines.Count };
+                invoice.InvoiceLine = lines.ToArray();
+                invoice.LineCountNumeric = new LineCountNumericType() { Value = lines.Count };
 
-                testInvoices.Add(HRInvoice);
+                testInvoices.Add(invoice);
 
             }
 
@@ -650,6 +648,6 @@ namespace CurrentZALMEZOConnectorClientLibrary
             return new object[] { r, sw.ElapsedMilliseconds, action.Method.Name };
         }
 
-        #endregion Tets Miscs
+        #endregion Test Miscs
     }
 }
