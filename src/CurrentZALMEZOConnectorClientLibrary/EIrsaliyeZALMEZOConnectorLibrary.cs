@@ -186,7 +186,6 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     string filepath = Path.Combine(ubldir, fileName);
                     byte[] rawBytes = File.ReadAllBytes(filepath);
                     DespatchAdviceType irsaliye = DespatchAdviceType.DeserializeF(Encoding.UTF8.GetString(rawBytes));
-                    string irsaliyeXML = irsaliye.SerializeF();
                     if (createUUID) irsaliye.UUID.Value = System.Guid.NewGuid().ToString();
 
                     if (irsaliye.ID == null) irsaliye.ID = new IDType();
@@ -203,8 +202,8 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     checkUserRequest.REQUEST_HEADER = _requestHeader;
                     GIBUSER[] kullanicilar = _service.CheckUser(checkUserRequest);
 
-                    DESPATCH invoice = new DESPATCH();
-                    invoice.HEADER = new DESPATCHHEADER()
+                    DESPATCH despatch = new DESPATCH();
+                    despatch.HEADER = new DESPATCHHEADER()
                     {
                         SENDER = fileSenderVKNTCKN,
                         FROM = gb,
@@ -213,12 +212,12 @@ namespace CurrentZALMEZOConnectorClientLibrary
                         EARCHIVE = false,
                     };
 
-                    irsaliyeXML = irsaliye.SerializeF();
+                    string irsaliyeXML = irsaliye.SerializeF();
                     irsaliyeXML = timeZoneRegex.Replace(irsaliyeXML, "$1");
                     rawBytes = Encoding.UTF8.GetBytes(irsaliyeXML);
-                    invoice.CONTENT = new base64Binary() { Value = rawBytes };
+                    despatch.CONTENT = new base64Binary() { Value = rawBytes };
 
-                    lst.Add(invoice);
+                    lst.Add(despatch);
                 }
 
                 SendDespatchRequest request = new SendDespatchRequest();
@@ -287,10 +286,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     string ubltrxmlsource = t_ubl_despatch.SerializeF();
                     ubltrxmlsource = timeZoneRegex.Replace(ubltrxmlsource, @"$1");
                     fileBytes = Encoding.UTF8.GetBytes(ubltrxmlsource);
-                    DESPATCH drs = new DESPATCH();
-                    drs.ID = t_ubl_despatch.ID.Value;
-                    drs.UUID = t_ubl_despatch.UUID.Value;
-                    drs.HEADER = new DESPATCHHEADER()
+                    DESPATCH despatch = new DESPATCH();
+                    despatch.ID = t_ubl_despatch.ID.Value;
+                    despatch.UUID = t_ubl_despatch.UUID.Value;
+                    despatch.HEADER = new DESPATCHHEADER()
                     {
                         SENDER = senderVkn,
                         FROM = senderPostBox,
@@ -298,8 +297,8 @@ namespace CurrentZALMEZOConnectorClientLibrary
                         TO = receiverPostBox,
                         DESPATCHSERIAL_REQUESTED = serialRequested
                     };
-                    drs.CONTENT = new base64Binary() { Value = fileBytes };
-                    lst.Add(drs);
+                    despatch.CONTENT = new base64Binary() { Value = fileBytes };
+                    lst.Add(despatch);
                 }
                 LoadDespatchRequest request;
                 request = new LoadDespatchRequest();
@@ -879,8 +878,8 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     HEADER_ONLY = "Y"
                 };
                 gdreq.REQUEST_HEADER = _requestHeader;
-                DESPATCH[] invoices = _service.GetDespatch(gdreq);
-                DESPATCH su_ubl_despatch = invoices.First();
+                DESPATCH[] despatches = _service.GetDespatch(gdreq);
+                DESPATCH su_ubl_despatch = despatches.First();
 
                 applicationResponse.UUID.Value = System.Guid.NewGuid().ToString();
 
@@ -1197,10 +1196,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     DespatchAdviceTypeCode = new DespatchAdviceTypeCodeType { Value = "SEVK" },
                     Note = ((Func<NoteType[]>)(() =>
                     {
-                        var fatnotes = new List<NoteType>();
-                        fatnotes.Add(new NoteType { Value = "Ticaret Sicil No.:888376, İşletme Merkezi: ISTANBUL" });
+                        var notes = new List<NoteType>();
+                        notes.Add(new NoteType { Value = "Ticaret Sicil No.:888376, İşletme Merkezi: ISTANBUL" });
 
-                        return fatnotes.ToArray();
+                        return notes.ToArray();
                     }))()
                 };
                 despatch.Signature = new[]
@@ -1467,12 +1466,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
                     }))();
                 despatch.DespatchLine = ((Func<DespatchLineType[]>)(() =>
                     {
-                        var fatlines = new List<DespatchLineType>();
+                        var despatchLines = new List<DespatchLineType>();
                         for (int i = 0; i < 10; i++)
                         {
-                            DespatchLineType line = null;
-
-                            var lineyield = new DespatchLineType
+                            var line = new DespatchLineType
                             {
                                 ID = new IDType { Value = (i + 1).ToString() },
                                 DeliveredQuantity = new DeliveredQuantityType { Value = i*100, unitCode = "NIU" },
@@ -1504,12 +1501,10 @@ namespace CurrentZALMEZOConnectorClientLibrary
                                 }
                             };
 
-                            line = lineyield;
-
-                            fatlines.Add(line);
+                            despatchLines.Add(line);
                         }
 
-                        return fatlines.ToArray();
+                        return despatchLines.ToArray();
                     }))();
                 despatch.LineCountNumeric = new LineCountNumericType { Value = despatch.DespatchLine.Count() };
 
